@@ -1,10 +1,12 @@
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Security;
 
 internal partial class Module {
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static short GetAsyncKeyState(int vKey);
+[DllImport("msvcrt.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static int rand();
@@ -32,12 +34,15 @@ public extern static int SetCursorPos(int x, int y);
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int GetCursorPos(tagPOINT* lpPoint);
+[DllImport("libm.so.6")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static double atan2(double y, double x);
+[DllImport("libm.so.6")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static double sqrt(double x);
+[DllImport("d3dx9_43.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int D3DXCreateTextureFromFileExA(IDirect3DDevice9* pDevice, sbyte* pSrcFile, uint width, uint height, uint mipLevels, uint usage, int format, int pool, uint filter, uint mipFilter, uint colorKey, _D3DXIMAGE_INFO* pSrcInfo, tagPALETTEENTRY* pPalette, IDirect3DTexture9** ppTexture);
@@ -74,6 +79,7 @@ public extern static int ShowCursor(int bShow);
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int D3DXCreateSprite(IDirect3DDevice9* pDevice, ID3DXSprite** ppSprite);
+[DllImport("user32.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static void PostQuitMessage(int nExitCode);
@@ -83,18 +89,22 @@ public extern static unsafe D3DXMATRIX* D3DXMatrixPerspectiveFovLH(D3DXMATRIX* p
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe D3DXMATRIX* D3DXMatrixLookAtLH(D3DXMATRIX* pOut, D3DXVECTOR3* pEye, D3DXVECTOR3* pAt, D3DXVECTOR3* pUp);
+[DllImport("user32.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int DefWindowProcA(HWND__* hWnd, uint msg, uint wParam, int lParam);
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static uint timeEndPeriod(uint uPeriod);
+[DllImport("user32.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int DispatchMessageA(tagMSG* lpMsg);
+[DllImport("user32.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int TranslateMessage(tagMSG* lpMsg);
+[DllImport("user32.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int GetMessageA(tagMSG* lpMsg, HWND__* hWnd, uint wMsgFilterMin, uint wMsgFilterMax);
@@ -107,6 +117,7 @@ public extern static unsafe int DirectSoundCreate8(_GUID* pcGuidDevice, IDirectS
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static uint timeBeginPeriod(uint uPeriod);
+[DllImport("d3d9.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe IDirect3D9* Direct3DCreate9(uint sdkVersion);
@@ -119,15 +130,19 @@ public extern static unsafe int AdjustWindowRect(tagRECT* lpRect, uint dwStyle, 
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe HWND__* SetFocus(HWND__* hWnd);
+[DllImport("user32.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int UpdateWindow(HWND__* hWnd);
+[DllImport("user32.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int ShowWindow(HWND__* hWnd, int nCmdShow);
+[DllImport("user32.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe HWND__* CreateWindowExA(uint dwExStyle, sbyte* lpClassName, sbyte* lpWindowName, uint dwStyle, int x, int y, int nWidth, int nHeight, HWND__* hWndParent, HMENU__* hMenu, HINSTANCE__* hInstance, void* lpParam);
+[DllImport("user32.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe ushort RegisterClassA(tagWNDCLASSA* lpWndClass);
@@ -140,30 +155,39 @@ public extern static unsafe HICON__* LoadCursorA(HINSTANCE__* hInstance, sbyte* 
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe HICON__* LoadIconA(HINSTANCE__* hInstance, sbyte* lpIconName);
+[DllImport("winmm.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe uint mmioAscend(HMMIO__* hmmio, _MMCKINFO* pmmcki, uint fuAscend);
+[DllImport("msvcrt.dll", EntryPoint = "free")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe void delete(void* pointer);
+[DllImport("msvcrt.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe void* memcpy(void* dest, void* src, uint count);
+[DllImport("msvcrt.dll", EntryPoint = "malloc")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe void* @new(uint size);
+[DllImport("winmm.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int mmioRead(HMMIO__* hmmio, sbyte* pch, int cch);
+[DllImport("winmm.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe uint mmioDescend(HMMIO__* hmmio, _MMCKINFO* pmmcki, _MMCKINFO* pmmckiParent, uint fuDescend);
+[DllImport("winmm.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe uint mmioClose(HMMIO__* hmmio, uint fuClose);
+[DllImport("winmm.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe HMMIO__* mmioOpenA(sbyte* pszFileName, _MMIOINFO* pmmioinfo, uint fdwOpen);
+[DllImport("winmm.dll")]
 [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 [SuppressUnmanagedCodeSecurity]
 public extern static unsafe int mmioSeek(HMMIO__* hmmio, int lOffset, int iOrigin);
@@ -664,6 +688,64 @@ public static unsafe int WndFunc(HWND__* hwnd, uint msg, uint wParam, int lParam
 }
 
 /// <summary>
+/// Descends into the RIFF form, checks that it is a WAVE form, and reads its 'fmt ' chunk into a block
+/// from new: the 16 bytes of a PCM format, then cbSize (0 for PCM) and the extra bytes of any other
+/// format tag. On failure *ppwfxInfo is null and nothing is left allocated.
+/// </summary>
+public static unsafe int ReadMMIO(HMMIO__* hmmio, _MMCKINFO* pckInRIFF, tWAVEFORMATEX** ppwfxInfo) {
+    _MMCKINFO ckIn;
+    pcmwaveformat_tag pcmWaveFormat;
+    ushort cbExtraBytes = 0;
+    *ppwfxInfo = null;
+    if (0 != mmioDescend(hmmio, pckInRIFF, null, 0)) {
+        return -2147467259;
+    }
+    // The chunk id is at byte 0 of _MMCKINFO and the form type at byte 8: 'RIFF' and 'WAVE'.
+    if (*((int*)pckInRIFF) != 1179011410 || *((int*)((byte*)pckInRIFF + 8)) != 1163280727) {
+        return -2147467259;
+    }
+    *((int*)&ckIn) = 544501094;
+    if (0 != mmioDescend(hmmio, &ckIn, pckInRIFF, 16) || *((uint*)((byte*)&ckIn + 4)) < 16) {
+        return -2147467259;
+    }
+    if (mmioRead(hmmio, ((sbyte*)&pcmWaveFormat), 16) != 16) {
+        return -2147467259;
+    }
+    // Format tag 1 is PCM. Any other tag is followed by the count of its extra bytes.
+    if (*((ushort*)&pcmWaveFormat) != 1 && mmioRead(hmmio, ((sbyte*)&cbExtraBytes), 2) != 2) {
+        return -2147467259;
+    }
+    *ppwfxInfo = ((tWAVEFORMATEX*)@new(18 + ((uint)(cbExtraBytes))));
+    memcpy(*ppwfxInfo, &pcmWaveFormat, 16);
+    *((ushort*)((byte*)*ppwfxInfo + 16)) = cbExtraBytes;
+    if ((cbExtraBytes != 0 && mmioRead(hmmio, ((sbyte*)*ppwfxInfo + 18), cbExtraBytes) != cbExtraBytes) || 0 != mmioAscend(hmmio, &ckIn, 0)) {
+        delete(*ppwfxInfo);
+        *ppwfxInfo = null;
+        return -2147467259;
+    }
+    return 0;
+}
+
+/// <summary>
+/// Reads at most what is left of the data chunk that pckIn describes and takes the count read off
+/// its size at byte 4.
+/// </summary>
+public static unsafe int WaveReadFile(HMMIO__* hmmio, uint nSizeToRead, byte* pbData, _MMCKINFO* pckIn, uint* pnSizeRead) {
+    *pnSizeRead = 0;
+    uint cbDataIn = nSizeToRead;
+    if (cbDataIn > *((uint*)((byte*)pckIn + 4))) {
+        cbDataIn = *((uint*)((byte*)pckIn + 4));
+    }
+    int cbRead = mmioRead(hmmio, ((sbyte*)pbData), ((int)(cbDataIn)));
+    if (cbRead == -1) {
+        return -2147467259;
+    }
+    *((uint*)((byte*)pckIn + 4)) -= ((uint)(cbRead));
+    *pnSizeRead = ((uint)(cbRead));
+    return 0;
+}
+
+/// <summary>
 /// Opens a WAV file for buffered reading and parses its header through ReadMMIO. phmmioIn is set
 /// only on success, and the caller then owns the handle.
 /// </summary>
@@ -718,7 +800,7 @@ public static unsafe int WaveStartDataRead(HMMIO__** phmmioIn, _MMCKINFO* pckIn,
 }
 
 /// <summary>
-/// Only the format pointer at offset 0 is cleared. The handle at offset 4 is not initialised until
+/// Only the format pointer at offset 0 is cleared. The handle at offset 8 is not initialised until
 /// WaveSoundReadOpen runs, so Close must not be called first.
 /// </summary>
 public static unsafe CWaveSoundRead* WaveSoundReadConstruct(CWaveSoundRead* wave) {
@@ -739,8 +821,8 @@ public static unsafe void WaveSoundReadDestruct(CWaveSoundRead* wave) {
 }
 
 /// <summary>
-/// Layout of the wave object: format pointer at 0, mmio handle at 4, data chunk info at 8, and RIFF
-/// chunk info at 28. Reopening frees the previous format block first, but the old file handle is
+/// Layout of the wave object: format pointer at 0, mmio handle at 8, data chunk info at 16, and RIFF
+/// chunk info at 36. Reopening frees the previous format block first, but the old file handle is
 /// not closed here.
 /// </summary>
 public static unsafe int WaveSoundReadOpen(CWaveSoundRead* wave, sbyte* strFilename) {
@@ -748,7 +830,7 @@ public static unsafe int WaveSoundReadOpen(CWaveSoundRead* wave, sbyte* strFilen
         delete(*((void**)(wave)));
         *((void**)(wave)) = null;
     }
-    int hr = WaveOpenFile(strFilename, ((HMMIO__**)((byte*)wave + 4)), ((tWAVEFORMATEX**)(wave)), ((_MMCKINFO*)((byte*)wave + 28)));
+    int hr = WaveOpenFile(strFilename, ((HMMIO__**)((byte*)wave + 8)), ((tWAVEFORMATEX**)(wave)), ((_MMCKINFO*)((byte*)wave + 36)));
     int result;
     if (hr < 0) {
         result = hr;
@@ -768,7 +850,7 @@ public static unsafe int WaveSoundReadOpen(CWaveSoundRead* wave, sbyte* strFilen
 }
 
 public static unsafe int WaveSoundReadReset(CWaveSoundRead* wave) {
-    int result = WaveStartDataRead(((HMMIO__**)((byte*)wave + 4)), ((_MMCKINFO*)((byte*)wave + 8)), ((_MMCKINFO*)((byte*)wave + 28)));
+    int result = WaveStartDataRead(((HMMIO__**)((byte*)wave + 8)), ((_MMCKINFO*)((byte*)wave + 16)), ((_MMCKINFO*)((byte*)wave + 36)));
     return result;
 }
 
@@ -777,7 +859,7 @@ public static unsafe int WaveSoundReadReset(CWaveSoundRead* wave) {
 /// through pnSizeRead.
 /// </summary>
 public static unsafe int WaveSoundReadRead(CWaveSoundRead* wave, uint nSizeToRead, byte* pbData, uint* pnSizeRead) {
-    int result = WaveReadFile(*((HMMIO__**)((byte*)wave + 4)), nSizeToRead, pbData, ((_MMCKINFO*)((byte*)wave + 8)), pnSizeRead);
+    int result = WaveReadFile(*((HMMIO__**)((byte*)wave + 8)), nSizeToRead, pbData, ((_MMCKINFO*)((byte*)wave + 16)), pnSizeRead);
     return result;
 }
 
@@ -785,7 +867,7 @@ public static unsafe int WaveSoundReadRead(CWaveSoundRead* wave, uint nSizeToRea
 /// Always reports success whatever mmioClose returns.
 /// </summary>
 public static unsafe int WaveSoundReadClose(CWaveSoundRead* wave) {
-    mmioClose(*((HMMIO__**)((byte*)wave + 4)), 0);
+    mmioClose(*((HMMIO__**)((byte*)wave + 8)), 0);
     int result = 0;
     return result;
 }
