@@ -800,11 +800,12 @@ public static unsafe int WaveStartDataRead(HMMIO__** phmmioIn, _MMCKINFO* pckIn,
 }
 
 /// <summary>
-/// Only the format pointer at offset 0 is cleared. The handle at offset 8 is not initialised until
-/// WaveSoundReadOpen runs, so Close must not be called first.
+/// The format pointer at offset 0 and the handle at offset 8 are cleared, so Close and Destruct
+/// are safe before WaveSoundReadOpen runs or when it fails.
 /// </summary>
 public static unsafe CWaveSoundRead* WaveSoundReadConstruct(CWaveSoundRead* wave) {
     *((void**)(wave)) = null;
+    *((HMMIO__**)((byte*)wave + 8)) = null;
     return wave;
 }
 
@@ -822,10 +823,10 @@ public static unsafe void WaveSoundReadDestruct(CWaveSoundRead* wave) {
 
 /// <summary>
 /// Layout of the wave object: format pointer at 0, mmio handle at 8, data chunk info at 16, and RIFF
-/// chunk info at 36. Reopening frees the previous format block first, but the old file handle is
-/// not closed here.
+/// chunk info at 36. Reopening closes the previous file and frees the previous format block first.
 /// </summary>
 public static unsafe int WaveSoundReadOpen(CWaveSoundRead* wave, sbyte* strFilename) {
+    WaveSoundReadClose(wave);
     if (null != *((void**)(wave))) {
         delete(*((void**)(wave)));
         *((void**)(wave)) = null;
@@ -864,10 +865,12 @@ public static unsafe int WaveSoundReadRead(CWaveSoundRead* wave, uint nSizeToRea
 }
 
 /// <summary>
-/// Always reports success whatever mmioClose returns.
+/// Always reports success whatever mmioClose returns. The handle is cleared so that it is not
+/// closed twice.
 /// </summary>
 public static unsafe int WaveSoundReadClose(CWaveSoundRead* wave) {
     mmioClose(*((HMMIO__**)((byte*)wave + 8)), 0);
+    *((HMMIO__**)((byte*)wave + 8)) = null;
     int result = 0;
     return result;
 }

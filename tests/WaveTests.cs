@@ -72,11 +72,16 @@ public unsafe class WaveTests {
 
     [Fact]
     public void MissingFileAndNonWaveFormFail() {
+        CWaveSoundRead other;
+        Assert.Equal(0, Open(&other, WriteRiff("WAVE", 1, null)));
+        HMMIO__* otherHandle = *(HMMIO__**)((byte*)&other + 8);
         foreach (string path in new[] { Path.Combine(Path.GetTempPath(), "missing.wav"), WriteRiff("AVI ", 1, null) }) {
-            CWaveSoundRead wave;
+            // The reader is built over bytes that still hold another reader's open handle.
+            CWaveSoundRead wave = other;
             Assert.True(Open(&wave, path) < 0);
             Assert.True(*(void**)&wave == null);
             Module.WaveSoundReadDestruct(&wave);
         }
+        Assert.Equal(0u, Module.mmioClose(otherHandle, 0));
     }
 }
