@@ -361,11 +361,8 @@ public static float PowerFloat(float _X, int _Y) {
     return result;
 }
 
-/// <summary>
-/// Note the parameter order: _X is passed as atan2's y argument, so callers must pass (y, x).
-/// </summary>
-public static float atan2f(float _X, float _Y) {
-    float result = ((float)(atan2(((double)(_X)), ((double)(_Y)))));
+public static float atan2f(float _Y, float _X) {
+    float result = ((float)(atan2(((double)(_Y)), ((double)(_X)))));
     return result;
 }
 
