@@ -211,13 +211,11 @@ public extern static unsafe int D3DXLoadMeshFromXA(sbyte* pFilename, uint option
 public extern static uint _WinMainCRTStartup();
 
 public static double pow(double _X, int _Y) {
-    double result = PowerDouble(_X, _Y);
-    return result;
+    return PowerDouble(_X, _Y);
 }
 
 public static float pow(float _X, int _Y) {
-    float result = PowerFloat(_X, _Y);
-    return result;
+    return PowerFloat(_X, _Y);
 }
 
 /// <summary>
@@ -257,8 +255,7 @@ public static unsafe D3DXVECTOR3* AddAssignVector3(D3DXVECTOR3* target, D3DXVECT
     *((float*)(target)) = *((float*)(target)) + *((float*)(other));
     *((float*)((byte*)target + 4)) = *((float*)((byte*)target + 4)) + *((float*)((byte*)other + 4));
     *((float*)((byte*)target + 8)) = *((float*)((byte*)target + 8)) + *((float*)((byte*)other + 8));
-    D3DXVECTOR3* result = target;
-    return result;
+    return target;
 }
 
 /// <summary>
@@ -267,14 +264,12 @@ public static unsafe D3DXVECTOR3* AddAssignVector3(D3DXVECTOR3* target, D3DXVECT
 /// </summary>
 public static unsafe D3DXVECTOR3* AddVector3(D3DXVECTOR3* left, D3DXVECTOR3* result, D3DXVECTOR3* right) {
     ConstructVector3(result, *((float*)(left)) + *((float*)(right)), *((float*)((byte*)left + 4)) + *((float*)((byte*)right + 4)), *((float*)((byte*)left + 8)) + *((float*)((byte*)right + 8)));
-    D3DXVECTOR3* sum = result;
-    return sum;
+    return result;
 }
 
 public static unsafe D3DXVECTOR3* SubtractVector3(D3DXVECTOR3* left, D3DXVECTOR3* result, D3DXVECTOR3* right) {
     ConstructVector3(result, *((float*)(left)) - *((float*)(right)), *((float*)((byte*)left + 4)) - *((float*)((byte*)right + 4)), *((float*)((byte*)left + 8)) - *((float*)((byte*)right + 8)));
-    D3DXVECTOR3* difference = result;
-    return difference;
+    return result;
 }
 
 /// <summary>
@@ -283,8 +278,7 @@ public static unsafe D3DXVECTOR3* SubtractVector3(D3DXVECTOR3* left, D3DXVECTOR3
 public static unsafe D3DXVECTOR3* DivideVector3(D3DXVECTOR3* vector, D3DXVECTOR3* result, float divisor) {
     float inverse = 1.0f / divisor;
     ConstructVector3(result, *((float*)(vector)) * inverse, *((float*)((byte*)vector + 4)) * inverse, *((float*)((byte*)vector + 8)) * inverse);
-    D3DXVECTOR3* quotient = result;
-    return quotient;
+    return result;
 }
 
 /// <summary>
@@ -362,28 +356,23 @@ public static float PowerFloat(float _X, int _Y) {
 }
 
 public static float atan2f(float _Y, float _X) {
-    float result = ((float)(atan2(((double)(_Y)), ((double)(_X)))));
-    return result;
+    return ((float)(atan2(((double)(_Y)), ((double)(_X)))));
 }
 
 public static float sqrtf(float _X) {
-    float result = ((float)(sqrt(((double)(_X)))));
-    return result;
+    return ((float)(sqrt(((double)(_X)))));
 }
 
 public static double pow(int _X, int _Y) {
-    double result = PowerInt(_X, _Y);
-    return result;
+    return PowerInt(_X, _Y);
 }
 
 public static float atan2(float _Y, float _X) {
-    float result = atan2f(_Y, _X);
-    return result;
+    return atan2f(_Y, _X);
 }
 
 public static float sqrt(float _X) {
-    float result = sqrtf(_X);
-    return result;
+    return sqrtf(_X);
 }
 
 /// <summary>
@@ -627,8 +616,7 @@ public static unsafe D3DXMATRIX* D3DXMatrixIdentity(D3DXMATRIX* pOut) {
     *((float*)((byte*)pOut + 40)) = 1;
     *((float*)((byte*)pOut + 20)) = 1;
     *((float*)(pOut)) = 1;
-    D3DXMATRIX* result = pOut;
-    return result;
+    return pOut;
 }
 
 /// <summary>
