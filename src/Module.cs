@@ -642,9 +642,8 @@ public static unsafe KOUGEKI_DATA1* ConstructKougekiData(KOUGEKI_DATA1* data) {
 /// GetMessage or PeekMessage loop.
 /// </summary>
 public static unsafe int WndFunc(HWND__* hwnd, uint msg, uint wParam, int lParam) {
-    uint message = msg;
     int result;
-    switch (message) {
+    switch (msg) {
     // Message 2 is WM_DESTROY. Without PostQuitMessage here, the message loop would keep running
     // after the window is gone.
     case 2:
@@ -735,8 +734,7 @@ public static unsafe int WaveReadFile(HMMIO__* hmmio, uint nSizeToRead, byte* pb
 /// only on success, and the caller then owns the handle.
 /// </summary>
 public static unsafe int WaveOpenFile(sbyte* strFileName, HMMIO__** phmmioIn, tWAVEFORMATEX** ppwfxInfo, _MMCKINFO* pckInRIFF) {
-    HMMIO__* hmmio = null;
-    hmmio = mmioOpenA(strFileName, null, 65536);
+    HMMIO__* hmmio = mmioOpenA(strFileName, null, 65536);
     int result;
     if (hmmio == null) {
         // A negative failing HRESULT is returned when the file cannot be opened, so callers test
@@ -824,20 +822,13 @@ public static unsafe int WaveSoundReadOpen(CWaveSoundRead* wave, sbyte* strFilen
     else {
         // After a successful open the read position is placed at the audio data, so the first Read
         // returns samples rather than header bytes.
-        hr = WaveSoundReadReset(wave);
-        if (hr < 0) {
-            result = hr;
-        }
-        else {
-            result = hr;
-        }
+        result = WaveSoundReadReset(wave);
     }
     return result;
 }
 
 public static unsafe int WaveSoundReadReset(CWaveSoundRead* wave) {
-    int result = WaveStartDataRead(((HMMIO__**)((byte*)wave + 8)), ((_MMCKINFO*)((byte*)wave + 16)), ((_MMCKINFO*)((byte*)wave + 36)));
-    return result;
+    return WaveStartDataRead(((HMMIO__**)((byte*)wave + 8)), ((_MMCKINFO*)((byte*)wave + 16)), ((_MMCKINFO*)((byte*)wave + 36)));
 }
 
 /// <summary>
@@ -845,8 +836,7 @@ public static unsafe int WaveSoundReadReset(CWaveSoundRead* wave) {
 /// through pnSizeRead.
 /// </summary>
 public static unsafe int WaveSoundReadRead(CWaveSoundRead* wave, uint nSizeToRead, byte* pbData, uint* pnSizeRead) {
-    int result = WaveReadFile(*((HMMIO__**)((byte*)wave + 8)), nSizeToRead, pbData, ((_MMCKINFO*)((byte*)wave + 16)), pnSizeRead);
-    return result;
+    return WaveReadFile(*((HMMIO__**)((byte*)wave + 8)), nSizeToRead, pbData, ((_MMCKINFO*)((byte*)wave + 16)), pnSizeRead);
 }
 
 /// <summary>
@@ -856,7 +846,6 @@ public static unsafe int WaveSoundReadRead(CWaveSoundRead* wave, uint nSizeToRea
 public static unsafe int WaveSoundReadClose(CWaveSoundRead* wave) {
     mmioClose(*((HMMIO__**)((byte*)wave + 8)), 0);
     *((HMMIO__**)((byte*)wave + 8)) = null;
-    int result = 0;
-    return result;
+    return 0;
 }
 }
